@@ -640,7 +640,7 @@ public class Bubble : MonoBehaviour {
 	}
 
 	private void DibujarPuntuacion(int puntos){
-		if(gameManager.ActualMode == Structs.ModeTypes.Psychedelic){
+		if(gameManager.ActualMode == Structs.ModeTypes.Arcade){
 			GameObject pointObj = Instantiate(gameManager.GameplayManager.LabelPuntos, Vector3.zero, Quaternion.identity) as GameObject;
 			pointObj.transform.parent = gameManager.GameplayManager.PointsPanel.transform;
 			pointObj.transform.localPosition = Vector3.zero;
@@ -656,12 +656,12 @@ public class Bubble : MonoBehaviour {
 		// Only B and G have per-mode sprite variants. Any other type maps directly to "Ball_" +
 		// type.
 		if(type == "B" || type == "G"){
-			if(gameManager.ActualMode == Structs.ModeTypes.Psychedelic){
+			if(gameManager.ActualMode == Structs.ModeTypes.Arcade){
 				// Random.Range with int bounds excludes the upper bound, so id is 1, 2 or 3.
 				int id = Random.Range(1, 4);
 				type = type + "_" + id;
 			}else if(gameManager.ActualMode == Structs.ModeTypes.Puzzle){
-				if(gameManager.ActualWorld == Structs.WorldTypes.Nature){
+				if(gameManager.ActualWorld == Structs.WorldTypes.BoneGraveyard){
 					type += "_2";
 				}
 				

@@ -213,7 +213,7 @@ public class GameplayManager : MonoBehaviour
             BarreraSuperior.spriteId = BarreraSuperior.GetSpriteIdByName("BarreraArcade");
             Bordes.spriteId = Bordes.GetSpriteIdByName("InterfazArcade");
         }
-        else if(gameManager.ActualMode == ModeTypes.Puzzle && gameManager.ActualWorld == WorldTypes.Bones)
+        else if(gameManager.ActualMode == ModeTypes.Puzzle && gameManager.ActualWorld == WorldTypes.BoneGraveyard)
         {
             BarreraSuperior.spriteId = BarreraSuperior.GetSpriteIdByName("BarreraPuzzle1");
             baseBackground = "BonesBG";
@@ -556,7 +556,7 @@ public class GameplayManager : MonoBehaviour
         {
             SwarmLeaderboard.submitScore(11795, puntos);
         }
-        else if (gameManager.ActualWorld == WorldTypes.Bones && TodosLevelsCompletados(gameManager.listActual, out puntos))
+        else if (gameManager.ActualWorld == WorldTypes.BoneGraveyard && TodosLevelsCompletados(gameManager.listActual, out puntos))
         {
             SwarmLeaderboard.submitScore(11797, puntos);
         }

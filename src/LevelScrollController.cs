@@ -26,8 +26,9 @@ public class LevelScrollController : MonoBehaviour {
         for (int i = 0; i < levels; i++) {
             GameObject levelItem = Instantiate(prefab, Vector3.zero, Quaternion.identity) as GameObject;
             // The name must stay a plain integer string: LevelScrollItem.Awake parses it with
-            // int.Parse.
+            // int.Parse. The cell prefab is saved inactive, so Awake runs here, once it is named.
             levelItem.name = (i+1).ToString();
+            levelItem.SetActive(true);
             levelItem.transform.parent = parent.transform;
             levelItem.transform.localPosition = Vector3.zero;
             levelItem.transform.localScale = Vector3.one;

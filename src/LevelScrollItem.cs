@@ -13,8 +13,7 @@ public class LevelScrollItem : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
         gameManager = GameManager.Instance;
-        // Awake runs during Instantiate, before MountLevels renames the clone, so the name here
-        // may not yet be the number.
+        // MountLevels activates the cell once it has named it, so the name here is the number.
         Nivel.text = int.Parse(this.name).ToString();
         Numero = int.Parse(this.name);
         // Id is the zero-based index into gameManager.listActual, e.g. cell "5" reads entry 4.

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public static class Structs{
+namespace Structs{
 
 	public enum GameplayState {Playing, PauseMenu, MainMenu, TryAgain, NextLevel}	
 	public enum MenuState {SplashMenu, MainMenu, ArcadeMode_Level, PuzzleMode_World, PuzzleMode_Level, SurvivorMode, Play, PubliPanel}
