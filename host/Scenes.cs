@@ -85,7 +85,7 @@ static class Scenes
 	{
 		T c = go.AddComponent<T>();
 		c.isTrigger = trigger;
-		if (c is BoxCollider) (c as BoxCollider).size = new Vector3(w, h, 100);
+		if (c is BoxCollider) (c as BoxCollider).size = new Vector3(w, h, 40);
 		else (c as SphereCollider).radius = w;
 		return c;
 	}

@@ -81,8 +81,8 @@ public class GameplayManager : MonoBehaviour
             // The banner is destroyed before being created so that only one banner stays on screen
             // after a scene reload.
             MoPubAndroid.destroyBanner();
-            // Subscribed on every scene start and never removed here, so the handler can stack up
-            // across reloads.
+            // Subscribed on every scene start and taken off in OnDestroy, so only the running game
+            // hears the click.
             MoPubAndroidManager.onAdClickedEvent += adWasClickedEvent;
             MoPubAndroid.createBanner(Constants._bannerAdUnitIdMovil, MoPubAdPlacement.MoPubAdPlacementBottomCenter);
         }
@@ -182,6 +182,11 @@ public class GameplayManager : MonoBehaviour
     private void adWasClickedEvent(){
         if (!gameManager.Pause && !isGameFinish)
             ActivatePause();
+    }
+
+    void OnDestroy()
+    {
+        MoPubAndroidManager.onAdClickedEvent -= adWasClickedEvent;
     }
     
     /// <summary>

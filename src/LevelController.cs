@@ -285,10 +285,6 @@ public class LevelController : MonoBehaviour {
 
     		if (i < columnas)
     			fila += "  ";
-
-    		// This flips on every bubble, not once per row, so its value after the loop depends on
-    		// how many columns were made.
-    		IsFila10Bolas = !IsFila10Bolas;
     	}
 
     	return fila;

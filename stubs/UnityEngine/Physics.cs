@@ -83,7 +83,7 @@ namespace UnityEngine
 			}
 			Collider[] all = Live().ToArray();
 			var now = new HashSet<long>();
-			var started = new List<KeyValuePair<Collider, Collider>>();
+			var started = new List<Tuple<Collider, Collider, Vector3>>();
 			for (int i = 0; i < all.Length; i++)
 				for (int j = i + 1; j < all.Length; j++)
 				{
@@ -92,25 +92,31 @@ namespace UnityEngine
 					if (ra == null && rb == null || a.gameObject == b.gameObject) continue;
 					if (!a.isTrigger && !b.isTrigger && (ra == null || ra.isKinematic) && (rb == null || rb.isKinematic)) continue;
 					Vector3 normal;
-					if (!Overlap(a, b, out normal)) continue;
+					float depth = Overlap(a, b, out normal);
+					if (depth <= 0) continue;
+					// A body that is not kinematic is pushed out of what it hits.
+					if (!a.isTrigger && !b.isTrigger)
+					{
+						if (ra != null && !ra.isKinematic) a.transform.position += normal * (rb != null && !rb.isKinematic ? depth / 2 : depth);
+						else b.transform.position -= normal * depth;
+						if (ra != null && !ra.isKinematic && rb != null && !rb.isKinematic) b.transform.position -= normal * (depth / 2);
+					}
 					long key = Math.Min(a.id, b.id) * 100000000L + Math.Max(a.id, b.id);
 					now.Add(key);
-					if (!touching.Contains(key)) started.Add(new KeyValuePair<Collider, Collider>(a, b));
+					if (!touching.Contains(key)) started.Add(Tuple.Create(a, b, normal));
 				}
 			touching = now;
 			foreach (var pair in started)
 			{
-				Collider a = pair.Key, b = pair.Value;
+				Collider a = pair.Item1, b = pair.Item2;
 				if (a.isTrigger || b.isTrigger)
 				{
 					a.gameObject.SendMessage("OnTriggerEnter", b, SendMessageOptions.DontRequireReceiver);
 					b.gameObject.SendMessage("OnTriggerEnter", a, SendMessageOptions.DontRequireReceiver);
 					continue;
 				}
-				Vector3 normal;
-				Overlap(a, b, out normal);
-				a.gameObject.SendMessage("OnCollisionEnter", Hit(b, normal), SendMessageOptions.DontRequireReceiver);
-				b.gameObject.SendMessage("OnCollisionEnter", Hit(a, -normal), SendMessageOptions.DontRequireReceiver);
+				a.gameObject.SendMessage("OnCollisionEnter", Hit(b, pair.Item3), SendMessageOptions.DontRequireReceiver);
+				b.gameObject.SendMessage("OnCollisionEnter", Hit(a, -pair.Item3), SendMessageOptions.DontRequireReceiver);
 			}
 		}
 
@@ -130,31 +136,31 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Whether the two overlap, and the normal that points from b toward a.
+		/// How deep the two overlap (0 when apart), and the normal that points from b toward a.
 		/// </summary>
-		static bool Overlap(Collider a, Collider b, out Vector3 normal)
+		static float Overlap(Collider a, Collider b, out Vector3 normal)
 		{
 			Vector3 ca, ha, cb, hb;
 			bool sa, sb;
 			Shape(a, out ca, out ha, out sa);
 			Shape(b, out cb, out hb, out sb);
 			normal = (ca - cb).normalized;
-			if (sa && sb) return (ca - cb).magnitude < ha.x + hb.x;
+			if (sa && sb) return Math.Max(0, ha.x + hb.x - (ca - cb).magnitude);
 			if (sa || sb)
 			{
 				Vector3 cs = sa ? ca : cb, cx = sa ? cb : ca, hx = sa ? hb : ha;
 				float r = sa ? ha.x : hb.x;
 				Vector3 near = new Vector3(Clamp(cs.x, cx.x, hx.x), Clamp(cs.y, cx.y, hx.y), Clamp(cs.z, cx.z, hx.z));
 				Vector3 d = cs - near;
-				if (d.magnitude >= r) return false;
+				if (d.magnitude >= r) return 0;
 				normal = d.magnitude > 1e-5f ? d.normalized : BoxNormal(cs - cx, hx);
 				if (!sa) normal = -normal;
-				return true;
+				return r - d.magnitude;
 			}
-			Vector3 gap = ca - cb;
-			if (Math.Abs(gap.x) >= ha.x + hb.x || Math.Abs(gap.y) >= ha.y + hb.y || Math.Abs(gap.z) >= ha.z + hb.z) return false;
-			normal = BoxNormal(gap, ha + hb);
-			return true;
+			Vector3 gap = ca - cb, sum = ha + hb;
+			float depth = Math.Min(sum.x - Math.Abs(gap.x), Math.Min(sum.y - Math.Abs(gap.y), sum.z - Math.Abs(gap.z)));
+			normal = BoxNormal(gap, sum);
+			return Math.Max(0, depth);
 		}
 
 		static float Clamp(float v, float center, float half) { return Math.Max(center - half, Math.Min(center + half, v)); }
