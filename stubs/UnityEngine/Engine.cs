@@ -262,7 +262,8 @@ namespace UnityEngine
 		}
 
 		/// <summary>
-		/// Copies the object, its children and their components' fields. A reference inside the
+		/// Copies the object, its children and their components' fields, [NonSerialized] ones left
+		/// out. A reference inside the
 		/// copied tree points at the copy, one outside is shared; lists and arrays are copied.
 		/// </summary>
 		internal static Object Clone(Object original, Vector3? position)
@@ -307,7 +308,7 @@ namespace UnityEngine
 		{
 			for (Type t = src.GetType(); t != typeof(MonoBehaviour) && t != typeof(Behaviour) && t != typeof(Component); t = t.BaseType)
 				foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-					if (!typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(dst, Remap(f.GetValue(src), map));
+					if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType)) f.SetValue(dst, Remap(f.GetValue(src), map));
 			if (src is Behaviour) ((Behaviour)dst).enabled = ((Behaviour)src).enabled;
 		}
 

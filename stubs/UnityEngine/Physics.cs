@@ -9,7 +9,7 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		static int ids;
-		internal int id = ++ids;
+		[NonSerialized] internal int id = ++ids;
 		public bool enabled = true;
 		public bool isTrigger;
 

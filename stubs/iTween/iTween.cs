@@ -52,7 +52,7 @@ public class iTween : MonoBehaviour
 		elapsed += Time.deltaTime;
 		float t = time > 0 ? Mathf.Clamp01(elapsed / time) : 1;
 		if (punch) transform.localScale = from + to * (Mathf.Sin(t * 6 * Mathf.Deg2Rad * 180) * (1 - t));
-		else transform.position = Vector3.Lerp(from, to, t);
+		else transform.position = t < 1 ? Vector3.Lerp(from, to, t) : to;
 		if (t < 1) return;
 		enabled = false;
 		Destroy(this);
