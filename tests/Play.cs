@@ -22,6 +22,7 @@ public abstract class Play
 		Game.Print = output.Add;
 		UnityEngine.Random.seed = 7;
 		game.menuState = Structs.MenuState.SplashMenu;
+		game.DebugMenu = false;
 		Game.Start();
 	}
 
