@@ -262,7 +262,12 @@ static class Scenes
 		panel = Go(name, root);
 		Button("Home", panel, director, "GoHome");
 		Button("TryAgain", panel, director, "GoTryAgain");
-		return panel.AddComponent<T>();
+		T screen = panel.AddComponent<T>();
+		// The result screens' sprites and labels, named as their fields.
+		foreach (FieldInfo f in typeof(T).GetFields())
+			if (f.FieldType == typeof(UISprite)) f.SetValue(screen, Sprite(f.Name, panel, f.Name));
+			else if (f.FieldType == typeof(UILabel) && typeof(T) != typeof(PantallaPause)) f.SetValue(screen, Label(f.Name, panel, ""));
+		return screen;
 	}
 
 	static void GameScene()
@@ -332,27 +337,9 @@ static class Scenes
 
 		GameObject panel;
 		PantallaVictoria win = game.VictoryPanel = Panel<PantallaVictoria>("VictoryPanel", root, directorGo, out panel);
-		win.TipoPuntos = Sprite("TipoPuntos", panel, "score0001");
-		win.FondoDiamantes = Sprite("FondoDiamantes", panel, "FondoDiamantes");
-		win.Diamante1 = Sprite("Diamante1", panel, "Diamante");
-		win.Diamante2 = Sprite("Diamante2", panel, "Diamante");
-		win.Diamante3 = Sprite("Diamante3", panel, "Diamante");
-		win.LabelScore = Label("Score", panel, "");
-		win.LabelBest = Label("Best", panel, "");
 		win.ButtonNext = Button("Next", panel, directorGo, "GoNext");
-
-		PantallaDerrota lose = game.LosePanel = Panel<PantallaDerrota>("LosePanel", root, directorGo, out panel);
-		lose.Background = Sprite("Background", panel, "FondoDerrota");
-		lose.TextoSuperior = Sprite("TextoSuperior", panel, "failed!");
-		lose.TipoPuntos = Sprite("TipoPuntos", panel, "score0001");
-		lose.FondoDiamantes = Sprite("FondoDiamantes", panel, "FondoDiamantes");
-		lose.Diamante1 = Sprite("Diamante1", panel, "Diamante");
-		lose.Diamante2 = Sprite("Diamante2", panel, "Diamante");
-		lose.Diamante3 = Sprite("Diamante3", panel, "Diamante");
-		lose.LabelScore = Label("Score", panel, "");
-		lose.LabelBest = Label("Best", panel, "");
+		game.LosePanel = Panel<PantallaDerrota>("LosePanel", root, directorGo, out panel);
 		game.ButtonResetCheck = Button("ResetCheck", panel, directorGo, "GoTryAgainReset");
-
 		PantallaPause pause = game.PausePanel = Panel<PantallaPause>("PausePanel", root, directorGo, out panel);
 		pause.LabelTexto = Label("PauseTexto", panel, "");
 		pause.LabelScore = Label("PauseScore", panel, "");

@@ -37,7 +37,7 @@ public class RuleTests : Play
 		Assert.Equal(290 + 10 + 20 + 30, game.GameplayManager.puntosLevel);
 		Do("wait 1");
 		Assert.Empty(Fixed());
-		Assert.Equal("\"1\"", Shown("Score"));
+		Assert.Equal("\"1\"", Shown("LabelScore"));
 		NoExceptions();
 	}
 
@@ -78,7 +78,7 @@ public class RuleTests : Play
 		PlayerPrefs.SetInt("Arcade_0_BEST", 500);
 		Open("Arcade");
 		Shoot(300, 700);
-		Assert.Equal(new[] { "\"290\"", "\"500\"" }, new[] { Shown("Score"), Shown("Best") });
+		Assert.Equal(new[] { "\"290\"", "\"500\"" }, new[] { Shown("LabelScore"), Shown("LabelBest") });
 		Assert.Equal(500, PlayerPrefs.GetInt("Arcade_0_BEST"));
 		PlayerPrefs.SetInt("BoneGraveyard_0_BEST", 1);
 		Do("click Home", "wait 2", "click Puzzle", "wait 1.2", "click World_1", "wait 1.2", "click 1", "wait 2.5");
@@ -87,7 +87,7 @@ public class RuleTests : Play
 		Load("Ball_0");
 		Shoot(402, 350);
 		Do("wait 1");
-		Assert.Equal(new[] { "\"2\"", "\"1\"" }, new[] { Shown("Score"), Shown("Best") });
+		Assert.Equal(new[] { "\"2\"", "\"1\"" }, new[] { Shown("LabelScore"), Shown("LabelBest") });
 		Assert.Equal(1, PlayerPrefs.GetInt("BoneGraveyard_0_BEST"));
 	}
 
@@ -99,7 +99,7 @@ public class RuleTests : Play
 		Do("wait 80");
 		Assert.Null(Shown("TextoSuperior"));
 		Do("wait 15");
-		Assert.Equal(new[] { "failed!", "\"0\"" }, new[] { Shown("TextoSuperior"), Shown("Score") });
+		Assert.Equal(new[] { "failed!", "\"0\"" }, new[] { Shown("TextoSuperior"), Shown("LabelScore") });
 		Assert.StartsWith("Triste", Shown("Personaje"));
 		Shoot(300, 700);
 		Assert.Equal(10, Fixed().Count);
