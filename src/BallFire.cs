@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Fire or bomb shot that flies straight, bursts fixed bubbles it touches, and destroys itself on
-/// walls or after enough hits. Its behaviour depends on the object's name, Ball_Fire or Ball_Bomb.
+/// walls or after enough hits. Its behaviour depends on the object's name, Ball_Fire or Bomb.
 /// </summary>
 public class BallFire : MonoBehaviour {
 
@@ -65,7 +65,7 @@ public class BallFire : MonoBehaviour {
             {
                 LogrosManager.IsUsadoFuego = true;
             }
-            else if (this.name.Equals("Ball_Bomb"))
+            else if (this.name.Equals("Bomb"))
             {
                 LogrosManager.IsUsadoBomba = true;
             }

@@ -99,11 +99,13 @@ public class GameManager : ScriptableObject
 
   /// <summary>
   /// Up to three diamonds per level: one for finishing, one for a best score at or below PuntosD2,
-  /// and one at or below PuntosD3. Example: best 120, D2 150, D3 100 gives 2. A null list gives 0.
+  /// and one at or below PuntosD3 (at or above them in Arcade, where the best is a score).
+  /// Example: best 120, D2 150, D3 100 gives 2. A null list gives 0.
   /// </summary>
   public int ContarDiamantes(List<Structs.LevelData> lista)
   {
     int diamantes = 0;
+    bool arcade = lista == listPuntosArcade;
     if(lista != null)
     {
       for(int i = 0; i < lista.Count; i++)
@@ -115,14 +117,14 @@ public class GameManager : ScriptableObject
         // A best of 0 means no saved score, so an unplayed level earns no threshold diamonds.
         if(lista[i].MejorPuntuacion != 0)
         {
-          if(lista[i].MejorPuntuacion <= lista[i].PuntosD2)
+          if(arcade ? lista[i].MejorPuntuacion >= lista[i].PuntosD2 : lista[i].MejorPuntuacion <= lista[i].PuntosD2)
           {
             diamantes++;
           }
         }
         if(lista[i].MejorPuntuacion != 0)
         {
-          if(lista[i].MejorPuntuacion <= lista[i].PuntosD3)
+          if(arcade ? lista[i].MejorPuntuacion >= lista[i].PuntosD3 : lista[i].MejorPuntuacion <= lista[i].PuntosD3)
           {
             diamantes++;
           }

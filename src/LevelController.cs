@@ -504,6 +504,8 @@ public class LevelController : MonoBehaviour {
 			gameObject.transform.position = new Vector3(gameObject.transform.position.x,
 				                                        gameObject.transform.position.y - velocityDown * Time.deltaTime,
 			                                            gameObject.transform.position.z);
+
+			PosYRealLastBubble -= velocityDown * Time.deltaTime;
 			#endregion
 		}
 

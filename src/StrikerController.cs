@@ -26,13 +26,11 @@ public class StrikerController : MonoBehaviour {
     
     // Use this for initialization
     public IEnumerator Initialize () {
-		// The one-second wait happens before gameManager is set, so calls that need it must not
-		// arrive earlier.
-		yield return new WaitForSeconds(1);
-		
 		gameManager = GameManager.Instance;
-		// Set busy so the following GenerateBubble passes its guard and sets the launcher up.
+		// Set busy before the one-second wait, so taps are refused until the launcher is loaded,
+		// and so the following GenerateBubble passes its guard and sets the launcher up.
 		gameManager.GameplayManager.BoardController.BoardIsBusy = true;
+		yield return new WaitForSeconds(1);
 		
 		actualIsCurrent = true;
 		

@@ -118,7 +118,22 @@ public class RuleTests : Play
 		float[] x = bombs.Select(b => b.transform.position.x).ToArray();
 		Do("wait 0.1");
 		Assert.Equal(-1, System.Math.Sign(bombs[0].transform.position.x - x[0]) * System.Math.Sign(bombs[1].transform.position.x - x[1]));
+		Do("wait 3");
+		Assert.True(PlayerPrefs.GetInt("Arcade_0_BEST") > 0);
+		Assert.True(LogrosManager.IsUsadoBomba);
+		Assert.Equal(0, PlayerPrefs.GetInt("LEVELS_SIN_USAR_BOMBA"));
 		NoExceptions();
+	}
+
+	[Fact]
+	public void Birds_ComeToTheCreepingSurvivorBoard()
+	{
+		Open("Survivor");
+		BoardController board = game.GameplayManager.BoardController;
+		for (int i = 0; i < 6000 && !board.IsPajaritos; i++) Engine.Frame();
+		Assert.InRange(Fixed().Min(b => b.transform.position.y), 305, 315);
+		Do("wait 1");
+		Assert.StartsWith("Pajarillos", Shown("ThresoldLine"));
 	}
 
 	[Fact]
@@ -148,13 +163,13 @@ public class RuleTests : Play
 	[Fact]
 	public void Achievements_UnlockAtTheirThresholds()
 	{
-		// ContarDiamantes gives a threshold diamond to a best at or under it, in every mode.
 		PlayerPrefs.SetInt("LEVELS_SIN_USAR_FUEGO", 9);
-		for (int i = 0; i < 99; i++) PlayerPrefs.SetInt("Arcade_" + i + "_BEST", 1);
-		Open("Arcade", 100, custom: Level("0000000000"));
+		for (int i = 1; i < 100; i++) PlayerPrefs.SetInt("Arcade_" + i + "_BEST", 2000);
+		Open("Arcade", custom: Level("0000000000"));
 		Load("Ball_0");
 		Shoot(300, 700);
 		Assert.Equal(10, PlayerPrefs.GetInt("LEVELS_SIN_USAR_FUEGO"));
+		Assert.Equal(1, PlayerPrefs.GetInt("LEVELS_SIN_USAR_BOMBA"));
 		Assert.Equal(1, Logged("Swarm: achievement 16321 unlocked"));
 		Assert.Equal(0, Logged("Swarm: achievement 16323"));
 		Assert.Equal(1, Logged("Swarm: achievement 16349 unlocked"));
