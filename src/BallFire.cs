@@ -31,9 +31,8 @@ public class BallFire : MonoBehaviour {
 
     void FixedUpdate()
     {
-        // Time.deltaTime is applied twice, so movement scales with the square of the physics step.
         speed = bubbleSpeed * Time.deltaTime;
-        transform.position += direction * speed * Time.deltaTime;
+        transform.position += direction * speed;
     }
 
     public void Shoot(Vector3 dir)

@@ -63,10 +63,8 @@ public class Bubble : MonoBehaviour {
 	void FixedUpdate(){
 		// update bubble pos
 		if(isBusy){
-			// Time.deltaTime is applied here and again below, so the step per tick scales with its
-			// square. Changing the fixed timestep changes the flight speed.
 			speed = bubbleSpeed * Time.deltaTime;
-			mTransform.position += direction * speed * Time.deltaTime;
+			mTransform.position += direction * speed;
 		}
 	}
 

@@ -12,7 +12,7 @@ public static class Constants {
     public static int ARCADE_LEVELS = 100;
     public static int SURVIVOR_LEVELS = 1;
 
-    public static float BUBBLE_SPEED = 57000f;
+    public static float BUBBLE_SPEED = 1140f; //Unidades por segundo
 
     /// <summary>
     /// Hexagonal packing: each bubble has six neighbours, one every 60 degrees in
