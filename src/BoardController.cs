@@ -109,12 +109,12 @@ public class BoardController : MonoBehaviour
 		{
 			return;
 		}
-		// The cast drops z, so only the x and y world position matter.
-		Vector2 vector = (Vector2)Camera.main.ScreenToWorldPoint(touchPos);
+		// As a Vector2 it drops z, so only the x and y world position matter.
+		Vector2 worldPos = Camera.main.ScreenToWorldPoint(touchPos);
 		// Only taps at or above the threshold line shoot.
-		if (vector.y >= this.thresoldLineTransform.position.y)
+		if (worldPos.y >= this.thresoldLineTransform.position.y)
 		{
-			gameManager.GameplayManager.StrikerController.Shoot(vector);
+			gameManager.GameplayManager.StrikerController.Shoot(worldPos);
 
 		}
 		

@@ -22,11 +22,8 @@ public class WorldLoader
     string rawData = assetLevel.text;
     string[] strSplit = rawData.Split(new string[] { "\n\n" }, System.StringSplitOptions.RemoveEmptyEntries);
     
-    int index = 0;
-
     foreach (string strElements in strSplit)
     {
-      index ++;
       levelsInWorld.Add(strElements);
     }
     
