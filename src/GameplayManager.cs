@@ -166,7 +166,7 @@ public class GameplayManager : MonoBehaviour
                 // Fewer shots is better, so D3 is the lower shot limit. Example: D3=10, D2=20, 15
                 // shots gives 0.5-5*0.5/10 = 0.25. At exactly D3 shots the bar reads 0.5.
                 if (numShotsInPuzzle <= limiteL3)
-                    BarraProgreso.sliderValue = (1 - ((numShotsInPuzzle) * .5f) / limiteL3);
+                    BarraProgreso.sliderValue = (1 - (numShotsInPuzzle * .5f) / limiteL3);
                 else if (numShotsInPuzzle <= limiteL2)
                     BarraProgreso.sliderValue = (.5f - (numShotsInPuzzle - limiteL3) * .5f / (limiteL2 - limiteL3));
                 else
@@ -488,12 +488,12 @@ public class GameplayManager : MonoBehaviour
 
             if (gameManager.ActualMode == ModeTypes.Arcade)
             {
-                if ((levelFinished.MejorPuntuacion < puntosLevel))
+                if (levelFinished.MejorPuntuacion < puntosLevel)
                 {
                     levelFinished.MejorPuntuacion = puntosLevel;
                     // Arcade keys use the mode name and Puzzle keys the world name, both with a
                     // 0-based level index.
-                    PlayerPrefs.SetInt(((gameManager.ActualMode.ToString() + "_" + (gameManager.ActualLevel - 1) + "_BEST")), levelFinished.MejorPuntuacion);
+                    PlayerPrefs.SetInt(gameManager.ActualMode.ToString() + "_" + (gameManager.ActualLevel - 1) + "_BEST", levelFinished.MejorPuntuacion);
                 }                
             }
             else if (gameManager.ActualMode == ModeTypes.Puzzle)
@@ -503,7 +503,7 @@ public class GameplayManager : MonoBehaviour
                 if (!levelFinished.IsFinalizado || levelFinished.MejorPuntuacion > numShotsInPuzzle)
                 {
                     levelFinished.MejorPuntuacion = numShotsInPuzzle;
-                    PlayerPrefs.SetInt(((gameManager.ActualWorld.ToString() + "_" + (gameManager.ActualLevel - 1) + "_BEST")), levelFinished.MejorPuntuacion);
+                    PlayerPrefs.SetInt(gameManager.ActualWorld.ToString() + "_" + (gameManager.ActualLevel - 1) + "_BEST", levelFinished.MejorPuntuacion);
                 }
             }
 

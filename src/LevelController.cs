@@ -198,7 +198,7 @@ public class LevelController : MonoBehaviour {
 					
 					obj.GetComponent<Bubble>().myCollider.radius = Constants.RADIUS_BUBBLE;
 					
-					float xPos = -boardController.MaxX + xGap + ((col) * boardController.ObjectGap);
+					float xPos = -boardController.MaxX + xGap + (col * boardController.ObjectGap);
 					float yOff = 0;
 					
 					if (gameManager.ActualMode == Structs.ModeTypes.Puzzle) {

@@ -33,7 +33,7 @@ public class LevelScrollController : MonoBehaviour {
             levelItem.transform.localPosition = Vector3.zero;
             levelItem.transform.localScale = Vector3.one;
             LevelScrollItem levelScrollItem = levelItem.GetComponent<LevelScrollItem>();
-            levelScrollItem.Nivel.text = (i + 1).ToString();;
+            levelScrollItem.Nivel.text = (i + 1).ToString();
             // Button clicks on every cell are sent to the main menu object.
             levelItem.GetComponentInChildren<UIButtonMessage>().target = MainMenu.gameObject;
         }
