@@ -39,8 +39,7 @@ public class BallFire : MonoBehaviour {
     {
 		myCollider.enabled = true;
         direction = dir;
-        // Marks the board busy; this is presumably cleared by the bubble created through
-        // GenerateBubble in Destruir.
+        // Marks the board busy; GenerateBubble, called from Destruir, clears it.
         GameManager.Instance.GameplayManager.BoardController.BoardIsBusy = true;
         bubbleSpeed = Constants.BUBBLE_SPEED / 2 ;	
 

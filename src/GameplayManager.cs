@@ -508,8 +508,7 @@ public class GameplayManager : MonoBehaviour
             }
 
 			levelFinished.IsFinalizado = true;
-			// LevelData appears to be a value type, so the changed copy is written back into the
-			// list.
+			// LevelData is a value type, so the changed copy is written back into the list.
 			gameManager.listActual[(gameManager.ActualLevel - 1)] = levelFinished;
             
             if (gameManager.ActualMode == ModeTypes.Arcade)
