@@ -100,7 +100,7 @@ public class LevelController : MonoBehaviour {
 			string[] rows = gameManager.LevelsInWorld[gameManager.ActualLevel - 1].Split('\n');
 			numRowsInLevel = rows.Length;
 			if (gameManager.ActualMode == Structs.ModeTypes.Arcade) {
-				numRowsToShow = 6;
+				numRowsToShow = Constants.MIN_NUM_LINES_ARCADE;
 			} else if (gameManager.ActualMode == Structs.ModeTypes.Puzzle) {
 				numRowsToShow = numRowsInLevel;
 			}

@@ -24,7 +24,7 @@ public class Tapadera : MonoBehaviour {
 		{
 			sprite.spriteId = sprite.GetSpriteIdByName("NubeArcadeTarde");
 		} else if (	gameManager.ActualMode == Structs.ModeTypes.Arcade &&
-			gameManager.ActualLevel <= 100)
+			gameManager.ActualLevel <= Constants.ARCADE_LEVELS)
 		{
 			sprite.spriteId = sprite.GetSpriteIdByName("NubeArcadeNoche");
 		} else if (gameManager.ActualMode == Structs.ModeTypes.Survivor)
